@@ -67,6 +67,9 @@ namespace PuzzleDrop
             gameManager = new GameStateManager(this);
             Components.Add(gameManager);
 
+            safeAreaOverlay = new SafeAreaOverlay(this);
+            Components.Add(safeAreaOverlay);
+
             // Each state registers itself as a service in its constructor, so each may be built
             // only once.
             WelcomeState = new WelcomeState(this);

@@ -938,7 +938,7 @@ namespace PuzzleDrop
         {
             // The font must load before LoadPuzzle, and the score is reset after it, since
             // LoadPuzzle leaves the score alone.
-            font = Content.Load<SpriteFont>("Fonts\\Font1");
+            font = Content.Load<SpriteFont>("Fonts\\font1");
             LoadPuzzle(OurGame.currentPuzzle);
             gameScoring.ResetScore();
             gameScoring.ChangeBackgroundType(OurGame.optOptions.iBackground);
