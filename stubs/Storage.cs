@@ -8,7 +8,7 @@ namespace Microsoft.Xna.Framework.Storage
 {
     public class StorageDevice
     {
-        private string sRootPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PuzzleDrop");
+        private string sRootPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "PuzzleDrop");
 
         public bool IsConnected
         {
