@@ -177,9 +177,10 @@ namespace PuzzleDrop.Tests
         [Fact]
         public void ExitThanksAndClosesByItself()
         {
-            DateTime dtThanks = DateTime.MaxValue;
+            int iFramesShown = 0;
             Run(Script);
-            Assert.InRange((DateTime.Now - dtThanks).TotalSeconds, 2.5, 10);
+            // About three seconds: 180 draws, one a frame here.
+            Assert.InRange(iFramesShown, 170, 190);
             IEnumerable Script(Game1 game)
             {
                 yield return ToMenu(game);
@@ -191,10 +192,11 @@ namespace PuzzleDrop.Tests
                 yield return Tap(Keys.Escape);
                 yield return Tap(Keys.Enter);
                 Assert.Same(game.ThanksPlayingState.Value, Current(game));
-                dtThanks = DateTime.Now;
-                game.IsFixedTimeStep = true;
                 // Runs until the thanks screen ends the program.
-                yield return Frames(100000);
+                for (; iFramesShown < 1000; iFramesShown++)
+                {
+                    yield return null;
+                }
             }
         }
     }

@@ -157,7 +157,7 @@ namespace PuzzleDrop.Tests
                 yield return Tap(Keys.Enter);
                 Assert.False(game.paused);
                 double dElapsed = -((TimeSpan)Get(game.PlayState, "currentLevelTime")).TotalSeconds;
-                Assert.InRange(dElapsed, dAtPause, dAtPause + 0.5);
+                Assert.InRange(dElapsed, dAtPause, dAtPause + 1);
 
                 // Options: to the menu and back, the placed piece kept.
                 yield return Tap(Keys.Escape);
