@@ -35,9 +35,28 @@ namespace PuzzleDrop.Tests
         private static IEnumerable ToPlay(Game1 game)
         {
             yield return ToMenu(game);
+            yield return Play(game);
+        }
+
+        /// <summary>
+        /// From the menu, A or Enter plays the chosen puzzle.
+        /// </summary>
+        private static IEnumerable Play(Game1 game)
+        {
             yield return Tap(Keys.Enter);
             yield return Until(() => Current(game) == game.PlayState.Value);
             yield return Frames(2);
+        }
+
+        /// <summary>
+        /// Pauses and picks Options, which opens the menu.
+        /// </summary>
+        private static IEnumerable PauseOptions(Game1 game)
+        {
+            yield return Tap(Keys.Escape);
+            yield return Tap(Keys.Down);
+            yield return Tap(Keys.Enter);
+            Assert.Same(game.StartMenuState.Value, Current(game));
         }
 
         [Fact]
@@ -78,8 +97,7 @@ namespace PuzzleDrop.Tests
             {
                 yield return ToMenu(game);
                 yield return Tap(Keys.Right);
-                yield return Tap(Keys.Enter);
-                yield return Until(() => Current(game) == game.PlayState.Value);
+                yield return Play(game);
                 bool bRefused = false;
                 while (!bRefused || (float)Get(game.PlayState, "fRotation") == 0)
                 {
@@ -119,16 +137,11 @@ namespace PuzzleDrop.Tests
                 yield return ToPlay(game);
                 GameObject goComplete = (GameObject)Get(game.PlayState, "goPuzzleComplete");
                 Assert.Equal("Textures\\Puzzles\\00\\GameBoardFull_Light_00", goComplete.texture.Name);
-                yield return Tap(Keys.Escape);
-                yield return Tap(Keys.Down);
-                yield return Tap(Keys.Enter);
-                Assert.Same(game.StartMenuState.Value, Current(game));
+                yield return PauseOptions(game);
                 yield return Tap(Keys.Down);
                 yield return Tap(Keys.Right);
                 Assert.Equal((int)eBackgrounds.None, game.optOptions.iBackground);
-                yield return Tap(Keys.Enter);
-                yield return Until(() => Current(game) == game.PlayState.Value);
-                yield return Frames(2);
+                yield return Play(game);
                 Assert.Equal("Textures\\Puzzles\\00\\GameBoardFull_None_00", goComplete.texture.Name);
                 Assert.Equal(-1, Scoring(game).iGets_fBackgroundBonus[(int)eBackgrounds.None]);
                 Assert.Equal(0, Scoring(game).iGets_fBackgroundBonus[(int)eBackgrounds.Light]);
@@ -160,13 +173,8 @@ namespace PuzzleDrop.Tests
                 Assert.InRange(dElapsed, dAtPause, dAtPause + 1);
 
                 // Options: to the menu and back, the placed piece kept.
-                yield return Tap(Keys.Escape);
-                yield return Tap(Keys.Down);
-                yield return Tap(Keys.Enter);
-                Assert.Same(game.StartMenuState.Value, Current(game));
-                yield return Tap(Keys.Enter);
-                yield return Until(() => Current(game) == game.PlayState.Value);
-                yield return Frames(2);
+                yield return PauseOptions(game);
+                yield return Play(game);
                 Assert.False(game.paused);
                 Assert.Equal(1, Puzzle(game).iTotalPiecesComplete);
                 Assert.Equal(120, Scoring(game).iTotalScore);
@@ -189,9 +197,7 @@ namespace PuzzleDrop.Tests
                 }
                 yield return Tap(Keys.Enter);
                 Assert.Same(game.StartMenuState.Value, Current(game));
-                yield return Tap(Keys.Enter);
-                yield return Until(() => Current(game) == game.PlayState.Value);
-                yield return Frames(2);
+                yield return Play(game);
                 Assert.Equal(0, Puzzle(game).iTotalPiecesComplete);
                 Assert.Equal(0, Scoring(game).iTotalScore);
             }
