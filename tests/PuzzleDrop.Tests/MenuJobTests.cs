@@ -33,9 +33,22 @@ namespace PuzzleDrop.Tests
                 Assert.Contains(goPieces, goPiece => goPiece.bAlive);
                 Assert.Same(game.Content.Load<Song>("Sounds\\MP3s\\Intro1"), game.song);
                 Assert.Equal(MediaState.Playing, MediaPlayer.State);
-                // Job 13: the safe-area border is drawn over everything.
+            }
+        }
+
+        [Fact]
+        public void SafeAreaOverlayIsAddedAndOrderedAfterTheScreens()
+        {
+            Run(Script);
+            IEnumerable Script(Game1 game)
+            {
+                yield return ToMenu(game);
+                yield return Tap(Keys.X);
                 Assert.Contains(game.safeAreaOverlay, game.Components);
                 Assert.True(game.safeAreaOverlay.Visible);
+                Assert.True(game.safeAreaOverlay.DrawOrder > game.AboutUsState.Value.DrawOrder);
+                // On a desktop the title-safe area is the whole window, so the border is empty.
+                Assert.Equal(game.GraphicsDevice.Viewport.Bounds, game.GraphicsDevice.Viewport.TitleSafeArea);
             }
         }
 
