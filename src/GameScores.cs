@@ -25,6 +25,9 @@ namespace PuzzleDrop
         IAsyncResult result;
 
         int iStorageDirection;
+        // A score reached while the table was still loading; the load's callback enters it.
+        int iPendingScore;
+        bool bScorePending;
 
         public float fTextScale;
         public Vector2 vNamePosition, vNamePositionTemp, vScorePosition, vDatePosition;
@@ -145,6 +148,12 @@ namespace PuzzleDrop
                 }
                 break;
             }
+
+            if (bScorePending && !BadLoad && entries.Count > 0)
+            {
+                bScorePending = false;
+                SeeIfNewHighScore(iPendingScore);
+            }
         }
 
         /// <summary>
@@ -187,13 +196,12 @@ namespace PuzzleDrop
             // Count is 0 only while entries is still the default struct, meaning nothing loaded.
             if (entries.Count == 0)
             {
-                // If the device selector is shown, BadLoad may not be set yet and entries may
-                // still be empty below.
+                // The device selector may still be open, so the score waits for the load's
+                // callback, which enters it once the table is there.
+                iPendingScore = iNewGameTime;
+                bScorePending = true;
                 LoadGameScores();
-                if (BadLoad)
-                {
-                    return;
-                }
+                return;
             }
 
 
@@ -229,10 +237,8 @@ namespace PuzzleDrop
                         try
                         {
                             Guide.ShowSignIn(1, false);
-                            // Busy-waits on the calling thread until the guide closes.
-                            while (Guide.IsVisible)
-                            {
-                            }
+                            // The guide opens without blocking and the game loop runs it, so the
+                            // name is read now rather than waiting here for it to close.
                             if (Gamer.SignedInGamers.Count == 0)
                             {
                                 playerName = DEFAULT_NAME;
