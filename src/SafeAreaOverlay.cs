@@ -59,9 +59,9 @@ namespace PuzzleDrop
               bottom - safeArea.Bottom);
 
             // Set the color for the borders
-            Color borderColor = new Color(Color.Red, .5f);
+            Color borderColor = Color.Red * .5f;
 
-            // Default Begin is used; the border colour's alpha decides the shading.
+            // Default Begin blends premultiplied alpha, so the colour is scaled by its alpha.
             spriteBatch.Begin();
 
             // Render all four borders
