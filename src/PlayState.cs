@@ -166,8 +166,8 @@ namespace PuzzleDrop
 
         #region Timer
         /// <summary>
-        /// Negative elapsed time captured at pause. Null means no pause has happened since the last
-        /// load, so RestartTime starts fresh.
+        /// Negative elapsed time captured at pause or on leaving for the exit prompt. Null means
+        /// neither has happened since the last load, so RestartTime starts fresh.
         /// </summary>
         TimeSpan? storedTime = null;
         /// <summary>
@@ -214,6 +214,8 @@ namespace PuzzleDrop
                 {
                     if (ASLibrary.Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.Back))
                     {
+                        // Kept, as a pause keeps it, so the timer goes on from here on return.
+                        storedTime = currentLevelTime;
                         GameManager.PushState(OurGame.SureExitState.Value);
                     }
 
@@ -1213,6 +1215,9 @@ namespace PuzzleDrop
                                             }
                                             break;
                 case (int)Directions.Left: fRotation -= MathHelper.PiOver2;
+                                            // Snapped to the quarter turn, so float residue
+                                            // cannot step past 0.
+                                            fRotation = (float)Math.Round(fRotation / MathHelper.PiOver2) * MathHelper.PiOver2;
                                             if (fRotation < 0)
                                             {
                                                 fRotation = (3 * MathHelper.PiOver2);
