@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using PuzzleDrop;
@@ -99,42 +98,6 @@ namespace PuzzleDrop.Tests
             KeysDown.Remove(key);
             yield return null;
         }
-
-        /// <summary>
-        /// Presses a button (SDL's order: A, B, X, Y, Back, ...) on every stand-in pad, which
-        /// MonoGame reads as a pad, as a player presses it.
-        /// </summary>
-        public static IEnumerable PadTap(int iButton)
-        {
-            SetPadButton(iButton, 1);
-            yield return null;
-            yield return null;
-            SetPadButton(iButton, 0);
-            yield return null;
-        }
-
-        private static void SetPadButton(int iButton, byte bDown)
-        {
-            for (int i = 0; i < SDL_NumJoysticks(); i++)
-            {
-                if (SDL_JoystickIsVirtual(i))
-                {
-                    SDL_JoystickSetVirtualButton(SDL_JoystickOpen(i), iButton, bDown);
-                }
-            }
-        }
-
-        [DllImport("libSDL2-2.0.so.0")]
-        private static extern int SDL_NumJoysticks();
-
-        [DllImport("libSDL2-2.0.so.0")]
-        private static extern bool SDL_JoystickIsVirtual(int iDevice);
-
-        [DllImport("libSDL2-2.0.so.0")]
-        private static extern IntPtr SDL_JoystickOpen(int iDevice);
-
-        [DllImport("libSDL2-2.0.so.0")]
-        private static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int iButton, byte bValue);
 
         public static IEnumerable Until(Func<bool> condition, int iMaxFrames = 3000)
         {

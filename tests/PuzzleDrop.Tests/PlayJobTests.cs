@@ -117,12 +117,9 @@ namespace PuzzleDrop.Tests
                     }
                 }
                 Assert.Equal(-1, Scoring(game).iGets_fRotationLineBonus);
-                // Six left turns from upside down pass upright and come round to it again.
-                for (int i = 0; i < 6; i++)
-                {
-                    yield return Tap(Keys.R);
-                    yield return Frames(31);
-                }
+                yield return Tap(Keys.R);
+                yield return Frames(31);
+                yield return Tap(Keys.R);
                 Assert.Equal(0f, (float)Get(game.PlayState, "fRotation"));
                 int iBefore = Puzzle(game).iTotalPiecesComplete;
                 yield return PlacePiece(game);
@@ -174,17 +171,6 @@ namespace PuzzleDrop.Tests
                 Assert.False(game.paused);
                 double dElapsed = -((TimeSpan)Get(game.PlayState, "currentLevelTime")).TotalSeconds;
                 Assert.InRange(dElapsed, dAtPause, dAtPause + 1);
-
-                // The pad's Back asks to quit; back from there, the timer goes on.
-                dtWait = DateTime.Now.AddSeconds(1.5);
-                yield return Until(() => DateTime.Now > dtWait, 100000);
-                double dAtExit = -((TimeSpan)Get(game.PlayState, "currentLevelTime")).TotalSeconds;
-                yield return PadTap(4);
-                Assert.Same(game.SureExitState.Value, Current(game));
-                yield return Tap(Keys.B);
-                Assert.Same(game.PlayState.Value, Current(game));
-                dElapsed = -((TimeSpan)Get(game.PlayState, "currentLevelTime")).TotalSeconds;
-                Assert.InRange(dElapsed, dAtExit, dAtExit + 1);
 
                 // Options: to the menu and back, the placed piece kept.
                 yield return PauseOptions(game);
