@@ -120,7 +120,8 @@ namespace PuzzleDrop.Tests
 
         /// <summary>
         /// Steers the falling piece by its target, as a player steers by the picture, and drops it
-        /// fast at first and once above its place, until it is placed or missed.
+        /// fast at first and once above its place, until it is placed or missed. A miss steers to
+        /// the far side of the image, so that the piece can't land in its place by chance.
         /// </summary>
         public static IEnumerable PlacePiece(Game1 game, bool bMiss = false)
         {
@@ -129,17 +130,22 @@ namespace PuzzleDrop.Tests
             int iComplete = (int)Get(puzzle, "iTotalPiecesComplete");
             int iHeld = (int)Get(puzzle, "iPieces_TotalNotCompleted");
             GameObject goPiece = (GameObject)Get(play, "goPuzzlePieceCurrent");
+            GameObject goImage = (GameObject)Get(play, "goPuzzleComplete");
             float fStartY = goPiece.vPosition.Y;
             while ((int)Get(puzzle, "iTotalPiecesComplete") == iComplete && (int)Get(puzzle, "iPieces_TotalNotCompleted") == iHeld
                 && goPiece.vPosition.Y >= fStartY && !(bool)Get(puzzle, "bWonGame"))
             {
                 KeysDown.Clear();
                 float fOff = goPiece.vCorrectLocation.X - goPiece.vPosition.X;
-                if (!bMiss && fOff > 2)
+                if (bMiss)
+                {
+                    KeysDown.Add(goPiece.vCorrectLocation.X < goImage.vPosition.X + goImage.texture.Width / 2 ? Keys.Right : Keys.Left);
+                }
+                else if (fOff > 2)
                 {
                     KeysDown.Add(Keys.Right);
                 }
-                else if (!bMiss && fOff < -2)
+                else if (fOff < -2)
                 {
                     KeysDown.Add(Keys.Left);
                 }
