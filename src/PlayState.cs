@@ -212,7 +212,7 @@ namespace PuzzleDrop
                 // With no connected pad the game does nothing, even with keyboard input available.
                 if (Game.IsActive && gps.IsConnected)
                 {
-                    if (ASLibrary.Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.Back))
+                    if (ASLibrary.Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.Back))
                     {
                         // Kept, as a pause keeps it, so the timer goes on from here on return.
                         storedTime = currentLevelTime;
@@ -225,7 +225,7 @@ namespace PuzzleDrop
 
                         if (ASLibrary.Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.A, Keys.A) ||
                             ASLibrary.Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.B, Keys.B) ||
-                            ASLibrary.Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.Start))
+                            ASLibrary.Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.Start))
                         {
                             // Clearing these, together with iPuzzleNumber = -1, makes the next
                             // entry into this state see a puzzle mismatch and reload from scratch.
@@ -1090,14 +1090,14 @@ namespace PuzzleDrop
         private void CheckPausedControllers()
         {
             if (ASLibrary.Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.RightThumbstickDown, Keys.Down) ||
-                ASLibrary.Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.LeftThumbstickDown) ||
-                ASLibrary.Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.DPadDown))
+                ASLibrary.Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.LeftThumbstickDown) ||
+                ASLibrary.Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.DPadDown))
             {
                 MoveOptionPiece((int)Directions.Down);
             }
             if (ASLibrary.Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.RightThumbstickUp, Keys.Up) ||
-                ASLibrary.Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.LeftThumbstickUp) ||
-                ASLibrary.Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.DPadUp))
+                ASLibrary.Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.LeftThumbstickUp) ||
+                ASLibrary.Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.DPadUp))
             {
                 MoveOptionPiece((int)Directions.Up);
             }

@@ -124,7 +124,7 @@ namespace PuzzleDrop
                 }
 
                 if (Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.A, Keys.A) ||
-                    Input.WasPressed1(OurGame.gc.iCurrentPlayer, Keys.Enter))
+                    Input.WasPressed(OurGame.gc.iCurrentPlayer, Keys.Enter))
                 {
                     //if in preview then exit through store
                     if (Guide.IsTrialMode && (OurGame.currentPuzzle > 1))
@@ -161,22 +161,22 @@ namespace PuzzleDrop
                 // Right input passes kLeft and left input passes kRight; the option classes take
                 // their cycle direction from these names.
                 if (Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.RightThumbstickRight, Keys.Right) ||
-    Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.LeftThumbstickRight) ||
-    Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.DPadRight))
+    Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.LeftThumbstickRight) ||
+    Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.DPadRight))
                 {
                     ChangeOption((int)eDirection.kLeft);
                 }
 
                 if (Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.RightThumbstickLeft, Keys.Left) ||
-    Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.LeftThumbstickLeft) ||
-    Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.DPadLeft))
+    Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.LeftThumbstickLeft) ||
+    Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.DPadLeft))
                 {
                     ChangeOption((int)eDirection.kRight);
                 }
 
                 if (Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.RightThumbstickDown, Keys.Down) ||
-    Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.LeftThumbstickDown) ||
-    Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.DPadDown))
+    Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.LeftThumbstickDown) ||
+    Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.DPadDown))
                 {
                     // Keeps iOptionLine within 0..NUMBER_OPTIONS-1 before the line moves.
                     if ((OurGame.optOptions.iOptionLine + 1) < NUMBER_OPTIONS)
@@ -186,8 +186,8 @@ namespace PuzzleDrop
                 }
 
                 if (Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.RightThumbstickUp, Keys.Up) ||
-    Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.LeftThumbstickUp) ||
-    Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.DPadUp))
+    Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.LeftThumbstickUp) ||
+    Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.DPadUp))
                 {
                     if ((OurGame.optOptions.iOptionLine - 1) >= 0)
                     {
@@ -196,7 +196,7 @@ namespace PuzzleDrop
                 }
 
                 if (Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.Y, Keys.Y) ||
-    Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.RightTrigger))
+    Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.RightTrigger))
                 {
 
                     // Cycles forward through 0..11 and wraps to 0 after the last puzzle.
@@ -211,7 +211,7 @@ namespace PuzzleDrop
                     LoadPuzzle(OurGame.currentPuzzle);
                 }
 
-                if (Input.WasPressed1(OurGame.gc.iCurrentPlayer, Buttons.LeftTrigger))
+                if (Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.LeftTrigger))
                 {
                     if (OurGame.currentPuzzle - 1 >= 0)
                     {

@@ -35,7 +35,7 @@ namespace PuzzleDrop
             // Accepting pushes the thanks screen on top, so this state stays on the stack beneath
             // it.
             if (Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.A, Keys.A) ||
-                        Input.WasPressed1(OurGame.gc.iCurrentPlayer, Keys.Enter))
+                        Input.WasPressed(OurGame.gc.iCurrentPlayer, Keys.Enter))
             {
                 GameManager.PushState(OurGame.ThanksPlayingState.Value);
             }

@@ -25,9 +25,9 @@ namespace ASLibrary
             return Handler.WasPressed(iPlayer, button, key);
         }
 
-        public static bool WasPressed1(int iPlayer, Buttons button)
+        public static bool WasPressed(int iPlayer, Buttons button)
         {
-            return Handler.WasPressed1(iPlayer, button);
+            return Handler.WasPressed(iPlayer, button);
         }
     }
 }

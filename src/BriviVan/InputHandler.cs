@@ -48,7 +48,7 @@ namespace BriviVan
         #region Methods
         public bool WasPressed(int iPlayer, Buttons button, Keys key)
         {
-            return KeyboardState.WasKeyPressed(key) || WasPressed1(iPlayer, button);
+            return KeyboardState.WasKeyPressed(key) || WasPressed(iPlayer, button);
         }
 
         public bool WasPressed(int iPlayer, Keys key)
@@ -56,12 +56,7 @@ namespace BriviVan
             return KeyboardState.WasKeyPressed(key);
         }
 
-        public bool WasPressed1(int iPlayer, Keys key)
-        {
-            return WasPressed(iPlayer, key);
-        }
-
-        public bool WasPressed1(int iPlayer, Buttons button)
+        public bool WasPressed(int iPlayer, Buttons button)
         {
             if (iPlayer < 0)
             {
