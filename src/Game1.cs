@@ -127,7 +127,7 @@ namespace PuzzleDrop
         public string AppendZerosBeginning(int input, int length)
         {
             // PadLeft never truncates, e.g. (42, 5) gives "00042" and (123456, 3) stays "123456".
-            return input.ToString().PadLeft(length, System.Convert.ToChar("0"));
+            return input.ToString().PadLeft(length, '0');
         }
 
         public void LoadSound(string yourSound)

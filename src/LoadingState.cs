@@ -35,7 +35,7 @@ namespace PuzzleDrop
                 case (int)eLoadingStates.Start:
                     // Scores are rebuilt for the current player before the start menu opens,
                     // because StartMenuState draws gsScores.
-                    OurGame.gsScores = new GameScores(new Vector2(667, 348), 0.8f, (Microsoft.Xna.Framework.PlayerIndex)OurGame.gc.iCurrentPlayer);
+                    OurGame.gsScores = new GameScores(new Vector2(667, 348), 0.8f, (PlayerIndex)OurGame.gc.iCurrentPlayer);
                     GameManager.ChangeState(OurGame.StartMenuState.Value);
                     break;
                 case (int)eLoadingStates.Play:

@@ -27,7 +27,7 @@ namespace PuzzleDrop
         public Texture2D txLightActive;
         public Texture2D txNoneNormal;
         public Texture2D txNoneActive;
-        public Microsoft.Xna.Framework.Color cColor;
+        public Color cColor;
         public Vector2 _vPosition;
         public Vector2 vPosition
         {
@@ -56,7 +56,7 @@ namespace PuzzleDrop
             vPosition = Vector2.Zero;
             // Starts as Light, not highlighted: 2*2 = 4.
             iActive = (int)eBackgrounds.Light * 2;
-            cColor = Microsoft.Xna.Framework.Color.White;
+            cColor = Color.White;
         }
         /// <summary>
         /// Maps the packed iActive to the texture to draw; any value outside 0..7 falls back to the
@@ -216,7 +216,7 @@ namespace PuzzleDrop
         public Texture2D txUpbeatActive;
         public Texture2D txNoneNormal;
         public Texture2D txNoneActive;
-        public Microsoft.Xna.Framework.Color cColor;
+        public Color cColor;
         public Vector2 _vPosition;
         public Vector2 vPosition
         {
@@ -240,7 +240,7 @@ namespace PuzzleDrop
         {
             vPosition = Vector2.Zero;
             iActive = (int)eSounds.Upbeat * 2;
-            cColor = Microsoft.Xna.Framework.Color.White;
+            cColor = Color.White;
         }
         /// <summary>
         /// Any value outside 0..5 draws the highlighted None texture.

@@ -204,7 +204,7 @@ namespace PuzzleDrop
         {
             // Read each frame only to check that the current player's pad is connected; all input
             // otherwise goes through ASLibrary.Input.
-            GamePadState gps = GamePad.GetState((PlayerIndex)(int)OurGame.gc.iCurrentPlayer);
+            GamePadState gps = GamePad.GetState((PlayerIndex)OurGame.gc.iCurrentPlayer);
             // While the system Guide overlay is open, no game logic runs, so the timer display
             // freezes but the real clock keeps running.
             if (Guide.IsVisible == false)
@@ -256,20 +256,20 @@ namespace PuzzleDrop
                         // on return and picks a new random track.
                         if (gamePuzzle.iSoundType != OurGame.optOptions.iSounds)
                         {
-                            switch ((int)OurGame.optOptions.iSounds)
+                            switch (OurGame.optOptions.iSounds)
                             {
-                                case (byte)Locals.Off: iLocalPlayingDisabled = 0; gamePuzzle.iSoundType = (int)Locals.Off; OurGame.StopSound(); break;
+                                case (int)Locals.Off: iLocalPlayingDisabled = 0; gamePuzzle.iSoundType = (int)Locals.Off; OurGame.StopSound(); break;
                                 // Track name is "Game" + song + 1..n; for example GetRandNumber(3)
                                 // returning 1 gives track suffix 2.
-                                case (byte)Locals.Normal: iLocalPlayingDisabled = (int)Locals.Normal; gamePuzzle.iSoundType = (int)Locals.Normal; OurGame.sSong = "Sounds\\MP3s\\Game" + gamePuzzle.sSong_Local +  (OurGame.GetRandNumber(3)+1).ToString(); OurGame.LoadSound(OurGame.sSong); break;
-                                case (byte)Locals.Slow: iLocalPlayingDisabled = (int)Locals.Normal; gamePuzzle.iSoundType = (int)Locals.Slow; OurGame.sSong = "Sounds\\MP3s\\Game" + gamePuzzle.sSong_LocalSlow + (OurGame.GetRandNumber(3)+1).ToString() + "_Slow"; OurGame.LoadSound(OurGame.sSong); break;
+                                case (int)Locals.Normal: iLocalPlayingDisabled = (int)Locals.Normal; gamePuzzle.iSoundType = (int)Locals.Normal; OurGame.sSong = "Sounds\\MP3s\\Game" + gamePuzzle.sSong_Local +  (OurGame.GetRandNumber(3)+1).ToString(); OurGame.LoadSound(OurGame.sSong); break;
+                                case (int)Locals.Slow: iLocalPlayingDisabled = (int)Locals.Normal; gamePuzzle.iSoundType = (int)Locals.Slow; OurGame.sSong = "Sounds\\MP3s\\Game" + gamePuzzle.sSong_LocalSlow + (OurGame.GetRandNumber(3)+1).ToString() + "_Slow"; OurGame.LoadSound(OurGame.sSong); break;
                             }
                         }
                         // Both branches set the same flag. iRotationAllowed is never updated here,
                         // so this runs every frame while the two differ.
                         if (gamePuzzle.iRotationAllowed != OurGame.optOptions.iRotation)
                         {
-                            if (OurGame.optOptions.iRotation == (byte)Locals.Off)
+                            if (OurGame.optOptions.iRotation == (int)Locals.Off)
                             {
                                 gameScoring.iGets_fRotationLineBonus = -1;
                             }
@@ -363,7 +363,7 @@ namespace PuzzleDrop
                 // Both branches pass the current piece's centre as origin, so vPosition is the
                 // piece centre. With rotation On its own fRotation is used; otherwise the class
                 // field fRotation is used.
-                if (OurGame.optOptions.iRotation == (byte)Locals.On)
+                if (OurGame.optOptions.iRotation == (int)Locals.On)
                 {
                     OurGame.SpriteBatch.Draw(goPuzzlePieceCurrent.texture, goPuzzlePieceCurrent.vPosition, null, goPuzzlePieceCurrent.cColor,
                         goPuzzlePieceCurrent.fRotation, goPuzzlePieceCurrent.vCenter, goPuzzlePieceCurrent.fScale, SpriteEffects.None, 0);
@@ -580,7 +580,7 @@ namespace PuzzleDrop
                 goPuzzlePieceCurrent.vPosition.Y < (goPuzzlePieceCurrent.vCorrectLocation.Y + goPuzzlePieceCurrent.rTextureBox.Height / 2 + goPuzzlePieceCurrent.rTextureBox.Height / 3)
                 )
             {
-                if (OurGame.optOptions.iRotation == (byte)Locals.Off)
+                if (OurGame.optOptions.iRotation == (int)Locals.Off)
                 {
                     // With rotation Off, a piece in the right spot still stays in play until it is
                     // turned back to 0.
@@ -613,7 +613,7 @@ namespace PuzzleDrop
 
                     OurGame.gsScores.SeeIfNewHighScore(gameScoring.iTotalScore);
 
-                    if ((int)OurGame.optOptions.iSounds != 2)
+                    if (OurGame.optOptions.iSounds != 2)
                     {
                         OurGame.LoadSound("Sounds\\MP3s\\Winner" + (OurGame.GetRandNumber(3) + 1).ToString());
                     }
@@ -767,7 +767,7 @@ namespace PuzzleDrop
 
             // Only when rotation is Off does each new piece get a random starting rotation, which
             // the player must turn back to 0.
-            if (OurGame.optOptions.iRotation == (byte)Locals.Off)
+            if (OurGame.optOptions.iRotation == (int)Locals.Off)
             {
                 GetRandomRotation();
             }
@@ -872,12 +872,12 @@ namespace PuzzleDrop
         {
             // If iBackground matches no case, the path has no style prefix and the load may fail.
             string strBackground = "";
-            switch ((int)OurGame.optOptions.iBackground) //puzzle background
+            switch (OurGame.optOptions.iBackground) //puzzle background
             {
-                case (byte)BackgroundLocals.Embossed: strBackground = "GameBoardFull_Embossed_"; break;
-                case (byte)BackgroundLocals.Embossed_WB: strBackground = "GameBoardFull_EmbossedWB_"; break;
-                case (byte)BackgroundLocals.None: strBackground = "GameBoardFull_None_"; break;
-                case (byte)BackgroundLocals.Light: strBackground = "GameBoardFull_Light_"; break;
+                case (int)BackgroundLocals.Embossed: strBackground = "GameBoardFull_Embossed_"; break;
+                case (int)BackgroundLocals.Embossed_WB: strBackground = "GameBoardFull_EmbossedWB_"; break;
+                case (int)BackgroundLocals.None: strBackground = "GameBoardFull_None_"; break;
+                case (int)BackgroundLocals.Light: strBackground = "GameBoardFull_Light_"; break;
             }
             goPuzzleComplete.texture = Content.Load<Texture2D>("Textures\\Puzzles\\" + OurGame.AppendZerosBeginning(yourPuzzleNumber, 2) + "\\" + strBackground + OurGame.AppendZerosBeginning(yourPuzzleNumber, 2));
             // Records the loaded style so Update stops detecting a background change.
@@ -1050,7 +1050,7 @@ namespace PuzzleDrop
             
             // Rotation input is read only when the option equals Off, which is also when
             // IsPieceIsCorrect demands a rotation of 0.
-            if (OurGame.optOptions.iRotation == (byte)Locals.Off)
+            if (OurGame.optOptions.iRotation == (int)Locals.Off)
             {
                 if (ASLibrary.Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.RightTrigger, Keys.E) && bAllowRotationR)
                 {
@@ -1262,9 +1262,9 @@ namespace PuzzleDrop
         /// </summary>
         private void GotoMainOptionsMenu()
         {
-            switch ((int)OurGame.optOptions.iSounds)
+            switch (OurGame.optOptions.iSounds)
             {
-                case (byte)Locals.Slow: OurGame.LoadSound("Sounds\\MP3s\\Menu1_Slow"); break;
+                case (int)Locals.Slow: OurGame.LoadSound("Sounds\\MP3s\\Menu1_Slow"); break;
                 case (int)Locals.Normal: OurGame.LoadSound("Sounds\\MP3s\\Menu1"); break;
             }
             

@@ -522,7 +522,7 @@ namespace PuzzleDrop
                                 string.Format("{0,15}", OurGame.gsScores.entries.ScoreDate[t]),
                                 OurGame.gsScores.vDatePosition,
                                 OurGame.gsScores.cColor, 0, OurGame.gsScores.vNamePosition, OurGame.gsScores.fTextScale, SpriteEffects.None, 0);
-                OurGame.gsScores.vNamePositionTemp.Y = OurGame.gsScores.vNamePositionTemp.Y + (float)fontHighScore.LineSpacing / 1.5f;
+                OurGame.gsScores.vNamePositionTemp.Y = OurGame.gsScores.vNamePositionTemp.Y + fontHighScore.LineSpacing / 1.5f;
             }
         }
         /// <summary>

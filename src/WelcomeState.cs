@@ -40,7 +40,7 @@ namespace PuzzleDrop
         private bool bGettingScores;
         #endregion
 
-        private System.Random random = new Random();
+        private Random random = new Random();
 
         #region Initilization
         public WelcomeState(Game game) : base(game) 
@@ -140,12 +140,12 @@ namespace PuzzleDrop
                 goPuzzlePieces[i] = new goIntroPieces(Content.Load<Texture2D>(@"Textures\\SinglePiece"));
 
                 // Each axis gets 0 or 1, so a piece may start with no motion on one or both axes.
-                goPuzzlePieces[i].vDirection.X = (float)random.Next(0, 2);
-                goPuzzlePieces[i].vDirection.Y = (float)random.Next(0, 2);
+                goPuzzlePieces[i].vDirection.X = random.Next(0, 2);
+                goPuzzlePieces[i].vDirection.Y = random.Next(0, 2);
                 //force a random starting rotation between 0 and 1
-                fAdjust = (float)random.Next(0, 999);
+                fAdjust = random.Next(0, 999);
                 fAdjust /= 1000;
-                goPuzzlePieces[i].fRotation = (fAdjust);
+                goPuzzlePieces[i].fRotation = fAdjust;
                 goPuzzlePieces[i].iRotationDirection = random.Next(0, 2);
                 goPuzzlePieces[i].fScale = SCALEPIECES;
 
@@ -153,7 +153,7 @@ namespace PuzzleDrop
                 // 1280x720; retried until clear of the logo box.
                 do
                 {
-                    goPuzzlePieces[i].vPosition = new Vector2((float)random.Next(0, (int)OurGame.vViewportSize.X/3),(float)random.Next(0,(int)OurGame.vViewportSize.Y/3));
+                    goPuzzlePieces[i].vPosition = new Vector2(random.Next(0, (int)OurGame.vViewportSize.X/3),random.Next(0,(int)OurGame.vViewportSize.Y/3));
                     goPuzzlePieces[i].vPosition = goPuzzlePieces[i].vPosition + new Vector2(OurGame.vViewportSize.X/3,OurGame.vViewportSize.Y/3);
                 }
                 while (goPuzzlePieces[i].rTextureBox.Intersects(rCompanyLogo));
