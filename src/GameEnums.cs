@@ -1,7 +1,7 @@
 namespace PuzzleDrop
 {
     /// <summary>
-    /// Which state LoadingState opens next; WelcomeState asks for Start as 0.
+    /// Which state LoadingState opens next.
     /// </summary>
     public enum eLoadingStates
     {

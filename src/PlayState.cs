@@ -533,8 +533,7 @@ namespace PuzzleDrop
                     bFirstTankRetrieval = false;
                 }
 
-                // Sound option 2 is treated as silent here, as in IsPieceIsCorrect.
-                if (OurGame.optOptions.iSounds != 2)
+                if (OurGame.optOptions.iSounds != (int)eSounds.None)
                 {
                     seWrongSound.Play();
                 }
@@ -613,7 +612,7 @@ namespace PuzzleDrop
 
                     OurGame.gsScores.SeeIfNewHighScore(gameScoring.iTotalScore);
 
-                    if (OurGame.optOptions.iSounds != 2)
+                    if (OurGame.optOptions.iSounds != (int)eSounds.None)
                     {
                         OurGame.LoadSound("Sounds\\MP3s\\Winner" + (OurGame.GetRandNumber(3) + 1).ToString());
                     }
@@ -623,7 +622,7 @@ namespace PuzzleDrop
                 }
                 else
                 {
-                    if (OurGame.optOptions.iSounds != 2)
+                    if (OurGame.optOptions.iSounds != (int)eSounds.None)
                     {
                         seCorrectSound.Play();
                     }

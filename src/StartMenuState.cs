@@ -22,8 +22,7 @@ namespace PuzzleDrop
         /// </summary>
         const int MAX_TRIAL_PUZZLES = 1;
         /// <summary>
-        /// Puzzle indices run 0..11; the LeftTrigger wrap below hard-codes 11 and must change along
-        /// with this value.
+        /// Puzzle indices run 0..11.
         /// </summary>
         const int MAX_PUZZLES = 12;
 
@@ -219,7 +218,7 @@ namespace PuzzleDrop
                     }
                     else
                     {
-                        OurGame.currentPuzzle = 11;
+                        OurGame.currentPuzzle = MAX_PUZZLES - 1;
                     }
                     LoadPuzzle(OurGame.currentPuzzle);
                 }

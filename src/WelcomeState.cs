@@ -61,9 +61,8 @@ namespace PuzzleDrop
                 if (Input.WasPressed(OurGame.gc.iCurrentPlayer, Buttons.A, Keys.A) ||
                     Input.WasPressed(OurGame.gc.iCurrentPlayer, Keys.Enter))
                 {
-                    // Tells LoadingState which screen to load next; 0 is what this screen always
-                    // asks for.
-                    OurGame.iNextLoadingState = 0;
+                    // Tells LoadingState which screen to load next.
+                    OurGame.iNextLoadingState = (int)eLoadingStates.Start;
                     GameManager.PushState(OurGame.LoadingState.Value);
                 }
 

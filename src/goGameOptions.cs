@@ -22,8 +22,8 @@ namespace PuzzleDrop
         public Vector2 _vPosition;
         public Vector2 vPosition 
         {
-            // States 1 and 3 are drawn shifted up-left by the highlight offset, 15 px each axis.
-            get { if (iActive == 1 || iActive == 3) return (_vPosition - vHighlightOffset); else return (_vPosition);}
+            // Highlighted states are drawn shifted up-left by the highlight offset, 15 px each axis.
+            get { if (iActive == (int)eIYesNo.YesActive || iActive == (int)eIYesNo.NoActive) return (_vPosition - vHighlightOffset); else return (_vPosition);}
             set { _vPosition = value; }
         }
         public Vector2 vHighlightOffset = new Vector2(15f, 15f);
