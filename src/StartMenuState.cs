@@ -467,8 +467,8 @@ namespace PuzzleDrop
             OurGame.LoadSound("Sounds\\MP3s\\Menu1");
 
 
-            seMenuChangeSound = Content.Load<SoundEffect>("Sounds\\\\MP3s\\\\MenuChange3");
-            seMenuChangeSlowSound = Content.Load<SoundEffect>("Sounds\\\\MP3s\\\\MenuChange1");
+            seMenuChangeSlowSound = Content.Load<SoundEffect>("Sounds\\\\MP3s\\\\MenuChange3");
+            seMenuChangeSound = Content.Load<SoundEffect>("Sounds\\\\MP3s\\\\MenuChange1");
 
             //Photo
             LoadPuzzle(OurGame.currentPuzzle);
@@ -534,10 +534,10 @@ namespace PuzzleDrop
                 case (int)eSounds.None:
                     break;
                 case (int)eSounds.Soft:
-                    seMenuChangeSound.Play();
+                    seMenuChangeSlowSound.Play();
                     break;
                 case (int)eSounds.Upbeat:
-                    seMenuChangeSlowSound.Play();
+                    seMenuChangeSound.Play();
                     break;
             }
         }
