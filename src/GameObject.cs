@@ -43,7 +43,7 @@ namespace PuzzleDrop
         //Useful variable
         public bool bAlive;
         public Color cColor;
-        public int iPuzlePieceActualIndex;
+        public int iPuzzlePieceActualIndex;
         public bool bFromTankCompleted;
 
         public GameObject()
@@ -105,7 +105,7 @@ namespace PuzzleDrop
             cColor = Color.White;
 
             //Just for information
-            iPuzlePieceActualIndex = 0;
+            iPuzzlePieceActualIndex = 0;
 
             vCorrectLocation = Vector2.Zero;
 

@@ -191,14 +191,14 @@ namespace PuzzleDrop
         }
 
 
-        public void SeeIfNewHighScore(int iNewGameTime)
+        public void SeeIfNewHighScore(int iNewScore)
         {
             // Count is 0 only while entries is still the default struct, meaning nothing loaded.
             if (entries.Count == 0)
             {
                 // The device selector may still be open, so the score waits for the load's
                 // callback, which enters it once the table is there.
-                iPendingScore = iNewGameTime;
+                iPendingScore = iNewScore;
                 bScorePending = true;
                 LoadGameScores();
                 return;
@@ -210,7 +210,7 @@ namespace PuzzleDrop
             for (int i = 0; i < entries.Count; i++)
             {
                 // Strictly greater, so tying an existing score does not place.
-                if (iNewGameTime > entries.Score[i])
+                if (iNewScore > entries.Score[i])
                 {
                     iIndex = i;
                     break;
@@ -281,7 +281,7 @@ namespace PuzzleDrop
                 //Reset this player
                 entries.ScoreDate[iIndex] = DateTime.Now.ToString("MM/dd/yyyy");
                 entries.PlayerName[iIndex] = playerName;
-                entries.Score[iIndex] = iNewGameTime;
+                entries.Score[iIndex] = iNewScore;
 
 
                 // Saved at once; save failures show only in BadLoad.

@@ -73,8 +73,8 @@ namespace PuzzleDrop
         /// </summary>
         public void LoadPuzzlePieces(Texture2D loadedTexture, Vector2 vViewportSize)
         {
-            int temp;
-            int temp2;
+            int iMinSpawnX;
+            int iMaxSpawnX;
             goPuzzlePieces = new goIntroPieces[NUMBERPIECES];
             float numero = 0;
 
@@ -98,9 +98,9 @@ namespace PuzzleDrop
 
                 // Spawn X spans the mask X plus or minus half its width; a 400 px mask at X 200
                 // gives 0 to 399.
-                temp = this.winnerMask.rTextureBox.Location.X - (winnerMask.rTextureBox.Width / 2);
-                temp2 = this.winnerMask.rTextureBox.Location.X + (winnerMask.rTextureBox.Width / 2);
-                goPuzzlePieces[i].vPosition = new Vector2(this.random.Next(temp, temp2), 0);
+                iMinSpawnX = this.winnerMask.rTextureBox.Location.X - (winnerMask.rTextureBox.Width / 2);
+                iMaxSpawnX = this.winnerMask.rTextureBox.Location.X + (winnerMask.rTextureBox.Width / 2);
+                goPuzzlePieces[i].vPosition = new Vector2(this.random.Next(iMinSpawnX, iMaxSpawnX), 0);
             }
 
         }

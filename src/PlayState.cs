@@ -549,8 +549,8 @@ namespace PuzzleDrop
         private void TankAdd()
         {
             goTankPieces[gamePuzzle.iPieces_TotalNotCompleted] = new GameObject(goPuzzlePieceCurrent.texture);
-            iTankPiecesOriginalIndex[gamePuzzle.iPieces_TotalNotCompleted] = goPuzzlePieceCurrent.iPuzlePieceActualIndex;
-            goTankPieces[gamePuzzle.iPieces_TotalNotCompleted].iPuzlePieceActualIndex = goPuzzlePieceCurrent.iPuzlePieceActualIndex;
+            iTankPiecesOriginalIndex[gamePuzzle.iPieces_TotalNotCompleted] = goPuzzlePieceCurrent.iPuzzlePieceActualIndex;
+            goTankPieces[gamePuzzle.iPieces_TotalNotCompleted].iPuzzlePieceActualIndex = goPuzzlePieceCurrent.iPuzzlePieceActualIndex;
             // Example: width 300, margin 20, scaled texture width 60 gives X = 10 + rand(220) +
             // area X.
             goTankPieces[gamePuzzle.iPieces_TotalNotCompleted].vPosition = new Vector2(gamePuzzle.iPlaceForMissedPieces_Margin / 2 +
@@ -697,7 +697,7 @@ namespace PuzzleDrop
                     // drawing from the tank.
                     if (gamePuzzle.iTotalPiecesComplete == gamePuzzle.iTotalPieces - 1)
                     {
-                        SetupNewPiece(goPuzzlePieceNext.iPuzlePieceActualIndex);
+                        SetupNewPiece(goPuzzlePieceNext.iPuzzlePieceActualIndex);
                     }
                     else
                     {
@@ -737,7 +737,7 @@ namespace PuzzleDrop
             if (bNextSetupFirstTime == false)
             {
                 goPuzzlePieceCurrent.texture = goPuzzlePieceNext.texture;
-                goPuzzlePieceCurrent.iPuzlePieceActualIndex = goPuzzlePieceNext.iPuzlePieceActualIndex;
+                goPuzzlePieceCurrent.iPuzzlePieceActualIndex = goPuzzlePieceNext.iPuzzlePieceActualIndex;
                 // Horizontal limits keep the piece centre inside the complete-puzzle image. For
                 // example, board X 440, board width 400, piece width 80 gives 479..800.
                 iMinLeft = (int)goPuzzleComplete.vPosition.X + goPuzzlePieceCurrent.texture.Width / 2 - 1;
@@ -751,15 +751,15 @@ namespace PuzzleDrop
             {
                 if (yourActualCurrentPieceNumber >= 0)
                 {
-                    goPuzzlePieceNext.iPuzlePieceActualIndex = yourActualCurrentPieceNumber;
+                    goPuzzlePieceNext.iPuzzlePieceActualIndex = yourActualCurrentPieceNumber;
                     // Texture name pattern: Textures\Puzzles\NN\GNNPMM, where NN is the two-digit
                     // puzzle number and MM the two-digit piece index.
                     goPuzzlePieceNext.texture = Content.Load<Texture2D>("Textures\\Puzzles\\" + OurGame.AppendZerosBeginning(OurGame.currentPuzzle, 2) + "\\G" +
-                        OurGame.AppendZerosBeginning(OurGame.currentPuzzle, 2) + "P" + OurGame.AppendZerosBeginning(goPuzzlePieceNext.iPuzlePieceActualIndex, 2));
+                        OurGame.AppendZerosBeginning(OurGame.currentPuzzle, 2) + "P" + OurGame.AppendZerosBeginning(goPuzzlePieceNext.iPuzzlePieceActualIndex, 2));
 
                     // Converts the relative offset to screen space: shifted right by half the
                     // width to get the centre X, and up by the piece height.
-                    goPuzzlePieceNext.vCorrectLocation = vPieces_CorrectLocation[goPuzzlePieceNext.iPuzlePieceActualIndex] +
+                    goPuzzlePieceNext.vCorrectLocation = vPieces_CorrectLocation[goPuzzlePieceNext.iPuzzlePieceActualIndex] +
                     new Vector2((int)goPuzzleComplete.vPosition.X + goPuzzlePieceNext.texture.Width / 2, (int)goPuzzleComplete.vPosition.Y - goPuzzlePieceNext.texture.Height);
                 }
             }
@@ -895,7 +895,7 @@ namespace PuzzleDrop
 
             // If the preview is the piece just removed, it is replaced once more before the
             // regular pick below.
-            if (iNextTankID >= 0 && iCurrentTankID >= 0 && iLastActualIDofTankRemoved == goPuzzlePieceNext.iPuzlePieceActualIndex)
+            if (iNextTankID >= 0 && iCurrentTankID >= 0 && iLastActualIDofTankRemoved == goPuzzlePieceNext.iPuzzlePieceActualIndex)
             {
                 iCurrentTankID = iNextTankID;
                 iNextTankID = OurGame.GetRandNumber(gamePuzzle.iPieces_TotalNotCompleted);
@@ -917,11 +917,11 @@ namespace PuzzleDrop
         /// </summary>
         private void RemoveTankPiece()
         {
-            iLastActualIDofTankRemoved = goPuzzlePieceCurrent.iPuzlePieceActualIndex;
+            iLastActualIDofTankRemoved = goPuzzlePieceCurrent.iPuzzlePieceActualIndex;
             for (int iIndex = iCurrentTankID; iIndex < gamePuzzle.iPieces_TotalNotCompleted - 1; iIndex++)
             {
                 goTankPieces[iIndex] = goTankPieces[iIndex + 1];
-                goTankPieces[iIndex].iPuzlePieceActualIndex = goTankPieces[iIndex + 1].iPuzlePieceActualIndex;
+                goTankPieces[iIndex].iPuzzlePieceActualIndex = goTankPieces[iIndex + 1].iPuzzlePieceActualIndex;
                 iTankPiecesOriginalIndex[iIndex] = iTankPiecesOriginalIndex[iIndex + 1];
             }
 

@@ -69,7 +69,7 @@ namespace PuzzleDrop.Tests
                 Assert.Equal(18, Puzzle(game).iTotalPieces);
                 Assert.Same(game.Content.Load<Song>("Sounds\\MP3s\\Game" + game.sSong.Substring(game.sSong.Length - 1)), game.song);
                 GameObject goNext = (GameObject)Get(game.PlayState, "goPuzzlePieceNext");
-                int iNext = goNext.iPuzlePieceActualIndex;
+                int iNext = goNext.iPuzzlePieceActualIndex;
                 Assert.True(goNext.bAlive);
                 Assert.Equal(0f, (float)Get(game.PlayState, "fRotation"));
 
@@ -77,10 +77,10 @@ namespace PuzzleDrop.Tests
                 Assert.Equal(1, Puzzle(game).iTotalPiecesComplete);
                 // 100 a piece, and the fast drop on its line earns 1.2 times that.
                 Assert.Equal(120, Scoring(game).iTotalScore);
-                Assert.Equal(iNext, Piece(game).iPuzlePieceActualIndex);
+                Assert.Equal(iNext, Piece(game).iPuzzlePieceActualIndex);
                 Assert.InRange(Piece(game).vPosition.Y, 20, 25);
 
-                int iMissed = Piece(game).iPuzlePieceActualIndex;
+                int iMissed = Piece(game).iPuzzlePieceActualIndex;
                 yield return PlacePiece(game, true);
                 Assert.Equal(1, Puzzle(game).iPieces_TotalNotCompleted);
                 Assert.Equal(iMissed, ((int[])Get(game.PlayState, "iTankPiecesOriginalIndex"))[0]);
