@@ -546,7 +546,7 @@ namespace PuzzleDrop
                     iLineSequences = new int[] { 6, 7,0 , 5, 2, 3, 1, 4 };
                 }
             }
-            // No puzzle shown uses 9 per line, but this size is still filled in, so a 9-wide table
+            // No puzzle uses 9 per line, but this size is still filled in, so a 9-wide table
             // needs no change here.
             if (yourPiecesPerRow == 9)
             {

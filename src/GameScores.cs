@@ -291,7 +291,7 @@ namespace PuzzleDrop
 
         private void SaveHighScores()
         {
-            // Never read in the shown code.
+            // Never read.
             iStorageDirection = 1;
 
             if (storageDevice != null && storageDevice.IsConnected)

@@ -18,8 +18,7 @@ namespace PuzzleDrop
     public sealed class PlayState : BaseGameState, IPlayState
     {
         /// <summary>
-        /// Frames between repeats; only the win display uses its own delay, and this value appears
-        /// unused in the shown code.
+        /// Frames between repeats; unused, since the win display keeps its own delay.
         /// </summary>
         const int DELAYTIME = 45;
         /// <summary>
