@@ -9,7 +9,7 @@ using Xunit;
 namespace PuzzleDrop.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on: option cycling, the puzzle tables, scoring, the high-score
+    /// The rules the game rests on: option cycling, the puzzle tables, scoring, the high-score
     /// table and new-press input.
     /// </summary>
     public class RuleTests

@@ -10,10 +10,10 @@ using static PuzzleDrop.Tests.GameDriver;
 namespace PuzzleDrop.Tests
 {
     /// <summary>
-    /// The play jobs, through Game1 and PlayState with the stand-in pad plugged in and the
+    /// Playing a puzzle, through Game1 and PlayState with the stand-in pad plugged in and the
     /// keyboard driving, as the start with --virtual-pad joins them.
     /// </summary>
-    public class PlayJobTests
+    public class PlayTests
     {
         private string sSaveFolder = NewSaveFolder();
 

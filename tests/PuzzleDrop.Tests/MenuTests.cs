@@ -9,11 +9,11 @@ using static PuzzleDrop.Tests.GameDriver;
 namespace PuzzleDrop.Tests
 {
     /// <summary>
-    /// The menu jobs, each run through the real Game1 as a player runs it.
+    /// The menus, each run through the real Game1 as a player runs it.
     /// </summary>
-    public class MenuJobTests
+    public class MenuTests
     {
-        public MenuJobTests()
+        public MenuTests()
         {
             NewSaveFolder();
         }
