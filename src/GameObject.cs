@@ -24,7 +24,6 @@ namespace PuzzleDrop
             // The box is rebuilt on every read from the current position and scale, so it needs a
             // texture; with scale 0.2 and a 100 px texture the box is 20 px wide.
             get { return new Rectangle((int)vPosition.X, (int)vPosition.Y, (int)(texture.Width * fScale), (int)(texture.Height * fScale)); }
-            private set { }
         }
         /// <summary>
         /// The centre is in unscaled texture pixels, so it suits a rotation origin but not an

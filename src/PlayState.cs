@@ -780,8 +780,7 @@ namespace PuzzleDrop
             //allows a fresh win loadup for gamewondisplay
             AdminLoadAll = false;
             goWonDisplay.Initialize();
-            string strPath = "Textures\\Puzzles\\WinnerMask00";
-            goWonDisplay.winnerMask = new GameObject(Content.Load<Texture2D>(strPath));
+            goWonDisplay.winnerMask = new GameObject(Content.Load<Texture2D>("Textures\\Puzzles\\WinnerMask00"));
             goWonDisplay.winnerMask.vPosition = new Vector2(794, goWonDisplay.winnerMask.texture.Height / 2);
             goWonDisplay.LoadPuzzlePieces(Content.Load<Texture2D>("Textures\\\\SinglePiece"), OurGame.vViewportSize);
 
@@ -942,11 +941,9 @@ namespace PuzzleDrop
             LoadPuzzle(OurGame.currentPuzzle);
             gameScoring.ResetScore();
             gameScoring.ChangeBackgroundType(OurGame.optOptions.iBackground);
-            string strPath = "Sounds\\MP3s\\CorrectPiece2";
-            seCorrectSound = Content.Load<SoundEffect>(strPath);
+            seCorrectSound = Content.Load<SoundEffect>("Sounds\\MP3s\\CorrectPiece2");
             // One of two miss sounds is picked once per content load, not per miss.
-            strPath = "Sounds\\MP3s\\WrongPiece" + (OurGame.GetRandNumber(2) + 1).ToString();
-            seWrongSound = Content.Load<SoundEffect>(strPath);
+            seWrongSound = Content.Load<SoundEffect>("Sounds\\MP3s\\WrongPiece" + (OurGame.GetRandNumber(2) + 1).ToString());
         }
 
         /// <summary>
@@ -1226,8 +1223,7 @@ namespace PuzzleDrop
             
         private void GetRandomRotation()
         {
-            int iRandom = OurGame.GetRandNumber(2);
-            switch (iRandom)
+            switch (OurGame.GetRandNumber(2))
             {                                       
                 case 0: fRotation = 0; break;
                 case 1: fRotation = MathHelper.Pi; break;
